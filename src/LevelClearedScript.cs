@@ -34,7 +34,7 @@ public class LevelClearedScript : MonoBehaviour
         {
             StartCoroutine(PleaseWait());
         }
-        if(Level4info >= 4)
+        if((Level4info >= 4) && (LevelCleared == false))
         {
             StartCoroutine(PleasewaitLevel4());
         }
@@ -44,11 +44,11 @@ public class LevelClearedScript : MonoBehaviour
     IEnumerator PleaseWait()
     {
         
+        LevelCleared = true;
         // WaitForSeconds runs on scaled time, so this wait must come before timeScale drops to
         // zero.
         yield return new WaitForSeconds(2f);
         Time.timeScale = 0;
-        LevelCleared = true;
         LevelClearScore = PlayerPrefs.GetInt("Dollar");
         // Adds 600 coins to the saved total, e.g. 1500 becomes 2100.
         LevelClearScore = LevelClearScore + 600;
@@ -68,8 +68,8 @@ public class LevelClearedScript : MonoBehaviour
     }
     IEnumerator PleasewaitLevel4()
     {
-        yield return new WaitForSeconds(2f);
         LevelCleared = true;
+        yield return new WaitForSeconds(2f);
         LevelClearScore = PlayerPrefs.GetInt("Dollar");
         LevelClearScore = LevelClearScore + 1000;
         PlayerPrefs.SetInt("Dollar", LevelClearScore);

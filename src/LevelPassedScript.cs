@@ -33,16 +33,16 @@ public class LevelPassedScript : MonoBehaviour
 
         // Each counter has its own threshold and reward: 2 gives 400 coins, 4 gives 1000, 6 gives
         // 1200.
-        if (levelinfo >= 2)
+        if ((levelinfo >= 2) && (LevelCleared == false))
         {
             StartCoroutine(Pleasewait());
         }
-        if (Level4info >= 4)
+        if ((Level4info >= 4) && (LevelCleared == false))
         {
             StartCoroutine(PleasewaitLevel4());
 
         }
-        if(Level5info >= 6)
+        if((Level5info >= 6) && (LevelCleared == false))
         {
             StartCoroutine(PleasewaitLevel5());
         }
@@ -51,8 +51,8 @@ public class LevelPassedScript : MonoBehaviour
     }
     IEnumerator PleasewaitLevel5()
     {
-        yield return new WaitForSeconds(2f);
         LevelCleared = true;
+        yield return new WaitForSeconds(2f);
         LevelClearScore = PlayerPrefs.GetInt("Dollar");
         LevelClearScore = LevelClearScore + 1200;
         PlayerPrefs.SetInt("Dollar", LevelClearScore);
@@ -74,8 +74,8 @@ public class LevelPassedScript : MonoBehaviour
     }
     IEnumerator PleasewaitLevel4()
     {
-        yield return new WaitForSeconds(2f);
         LevelCleared = true;
+        yield return new WaitForSeconds(2f);
         LevelClearScore = PlayerPrefs.GetInt("Dollar");
         LevelClearScore = LevelClearScore + 1000;
         PlayerPrefs.SetInt("Dollar", LevelClearScore);
@@ -94,8 +94,8 @@ public class LevelPassedScript : MonoBehaviour
     }
     IEnumerator Pleasewait()
     {
-        yield return new WaitForSeconds(2f);
         LevelCleared = true;
+        yield return new WaitForSeconds(2f);
         LevelClearScore = PlayerPrefs.GetInt("Dollar");
         // For example, 1500 saved coins become 1900.
         LevelClearScore = LevelClearScore + 400;

@@ -145,7 +145,7 @@ public class Jobs
         Assert.False(rocketed.gameObject);
     }
 
-    // Pays the reward 2 s after the counter reaches its target, once, and shows the passed panel.
+    // Pays the reward 2 s after the counter reaches its target, once even across a long frame, and shows the passed panel.
     static void AssertPaysOnce(dynamic script, int savedLevel, int reward, int levelNo)
     {
         GameObject failed = script.LevelFailed, heli = script.HeliSound, collide = script.HelicollideSound;
@@ -154,7 +154,8 @@ public class Jobs
         PlayerPrefs.SetInt("Dollar", 100);
         Run(2);
         Assert.Equal(100, PlayerPrefs.GetInt("Dollar"));
-        Run(3);
+        // A long frame resumes every wait that has run out within it.
+        Engine.Frame(1);
         Assert.Equal((100 + reward, levelNo, 0f), (PlayerPrefs.GetInt("Dollar"), PlayerPrefs.GetInt("LevelNo"), Time.timeScale));
         Assert.False(heli.GetComponent<AudioSource>().isPlaying || collide.GetComponent<AudioSource>().isPlaying || failed.activeSelf);
         GameObject[] shown = { script.FinalPanel, script.LevelPassed, script.NextBtn, script.PassedText };
