@@ -58,7 +58,7 @@ public class BoatRocketHit : MonoBehaviour
             cube1.SetActive(false);
             if (Effect)
             {
-                var obj = (GameObject)Instantiate(Effect, transform.position, transform.rotation);
+                var obj = Instantiate(Effect, transform.position, transform.rotation);
                 // The effect clone removes itself after LifeTimeEffect seconds.
                 Destroy(obj, LifeTimeEffect);
             }

@@ -57,7 +57,7 @@ public class DestroyConvoy : MonoBehaviour {
             cube1.SetActive(false);
             if (Effect)
             {
-                var obj = (GameObject)Instantiate(Effect, transform.position, transform.rotation);
+                var obj = Instantiate(Effect, transform.position, transform.rotation);
                 Destroy(obj, LifeTimeEffect);
             }
             // A bullet kill adds to the level counter and the vehicle tally in the same frame.

@@ -17,13 +17,13 @@ namespace UnityEngine
         // False once destroyed, as in Unity.
         public static implicit operator bool(Object obj) => obj != null && !obj.destroyed;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = (GameObject)original;
+            var source = original as GameObject;
             var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj, float t = 0) => Engine.Destroy((GameObject)obj, t);
